@@ -124,7 +124,7 @@ namespace TEduBoardCSharp
         /// <param name="errorCode">转码失败时的错误码</param>
         /// <param name="errorMsg">转码失败时的原因</param>
         /// <param name="result">文件转码结果，参考： <see cref="TEduBoardTranscodeFileResult" /></param>
-        void onTEBFileTranscodeProgress(sbyte* path, sbyte* errorCode, sbyte* errorMsg, TEduBoardTranscodeFileResult* result);
+        void onTEBFileTranscodeProgress(sbyte* path, sbyte* errorCode, sbyte* errorMsg, global::TEduBoardTranscodeFileResult* result);
 
         /// <summary>
         /// 文件转码成功通知（未分页的 H5 和视频类型文件）

@@ -12,6 +12,36 @@ using System.Windows.Forms;
 namespace TEduBoardCSharp
 {
     /// <summary>
+    /// 白板工具类型
+    /// </summary>
+    public enum TEduBoardToolType { NONE, MOUSE, PEN, ERASER, TEXT, LINE }
+
+    /// <summary>
+    /// 动态PPT加载模式
+    /// </summary>
+    public enum TEduBoardContentFitMode { NONE, INIT, ASYNC }
+
+    /// <summary>
+    /// 文字样式
+    /// </summary>
+    public enum TEduBoardTextStyle { NORMAL }
+
+    /// <summary>
+    /// 线条类型
+    /// </summary>
+    public enum TEduBoardLineType { SOLID }
+
+    /// <summary>
+    /// 箭头类型
+    /// </summary>
+    public enum TEduBoardArrowType { NONE }
+
+    /// <summary>
+    /// 文件转码状态
+    /// </summary>
+    public enum TEduBoardFileTranscodeStatus { CREATED }
+
+    /// <summary>
     /// 其中sdkAppId，userId和userSig是您在云服务网站上注册并创建应用之后得到的信息。
     /// 
     /// SDKAppID是应用的标识，相当于应用的ID，云服务会使用此参数进行计费统计。
@@ -378,6 +408,33 @@ namespace TEduBoardCSharp
         private List<TEduBoardCallback> callbacks_;
 
         /// <summary>
+        /// The bridge lives in unmanaged memory, so its address stays fixed while native code holds it.
+        /// </summary>
+        public unsafe TEduBoardCallbackManager()
+        {
+            callbacks_ = new List<TEduBoardCallback>();
+            bridge_ = (TEduBoardCallbackBridge*)Marshal.AllocHGlobal(sizeof(TEduBoardCallbackBridge));
+            *bridge_ = new TEduBoardCallbackBridge(this);
+        }
+
+        private unsafe void free()
+        {
+            if (bridge_ == null) return;
+
+            bridge_->Dispose();
+            Marshal.FreeHGlobal(new IntPtr(bridge_));
+            bridge_ = null;
+        }
+
+        private static unsafe string[] toStringArray(global::TEduBoardStringList* list)
+        {
+            var strings = new string[list->size];
+            for (uint n = 0; n < list->size; ++n)
+                strings[n] = new string(((sbyte**)list->arr)[n]);
+            return strings;
+        }
+
+        /// <summary>
         /// The bridge pointer is handed to native code as its callback object, so this manager has
         /// to stay alive while the native side can still call it.
         /// </summary>
@@ -389,7 +446,7 @@ namespace TEduBoardCSharp
         public void AddCallback(TEduBoardCallback callback) {
             var cbs = callbacks_;
             lock(cbs) {
-                int pos = cbs.BinarySearch(callback);
+                int pos = cbs.IndexOf(callback);
                 if (pos >= 0) return;
                 
                 cbs.Add(callback);
@@ -399,7 +456,7 @@ namespace TEduBoardCSharp
         public void RemoveCallback(TEduBoardCallback callback) {
             var cbs = callbacks_;
             lock (cbs) {
-                int pos = cbs.BinarySearch(callback);
+                int pos = cbs.IndexOf(callback);
                 if (pos < 0) return;
 
                 cbs.RemoveAt(pos);
@@ -518,7 +575,7 @@ namespace TEduBoardCSharp
             for (uint n = 0; n < dirtyRectCount; ++n)
             {
                 var r = dirtyRects + n;
-                rects[n] = new System.Drawing.Rectangle(r->left, r->top, r->right, r->bottom);
+                rects[n] = new System.Drawing.Rectangle(r->x, r->y, r->width, r->height);
             }
             // The frame is copied before the lock is taken, so a listener that is adding or
             // removing only blocks the dispatch, not the copy.
@@ -561,6 +618,30 @@ namespace TEduBoardCSharp
                 string u = new string(url);
                 foreach (var cb in callbacks_)
                     cb.onTEBBackgroundH5StatusChanged(bid, u, (TEduBoardBackgroundH5Status)status);
+                GC.KeepAlive(this);
+            }
+        }
+
+        public virtual unsafe void onTEBAddBoard(global::TEduBoardStringList* boardList, sbyte* fileId)
+        {
+            lock (callbacks_)
+            {
+                string[] bl = toStringArray(boardList);
+                string fid = new string(fileId);
+                foreach (var cb in callbacks_)
+                    cb.onTEBAddBoard(bl, fid);
+                GC.KeepAlive(this);
+            }
+        }
+
+        public virtual unsafe void onTEBDeleteBoard(global::TEduBoardStringList* boardList, sbyte* fileId)
+        {
+            lock (callbacks_)
+            {
+                string[] bl = toStringArray(boardList);
+                string fid = new string(fileId);
+                foreach (var cb in callbacks_)
+                    cb.onTEBDeleteBoard(bl, fid);
                 GC.KeepAlive(this);
             }
         }
@@ -807,6 +888,13 @@ namespace TEduBoardCSharp
 
     public partial class TEduBoardController : IDisposable
     {
+        public unsafe TEduBoardController()
+        {
+            manager_ = new TEduBoardCallbackManager();
+            ctrl_ = NativeMethods.CreateTEduBoardController();
+            NativeMethods.TEduBoardController_AddCallback(ctrl_, manager_.GetNativeCallback());
+        }
+
         public static unsafe string GetTEduBoardVersion()
         {
             return new string(NativeMethods.GetTEduBoardVersion());
@@ -881,6 +969,38 @@ namespace TEduBoardCSharp
         {
             Dispose(true);
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// 获取白板渲染窗口，首次调用时创建，之后返回同一个窗口
+        /// </summary>
+        public unsafe TEduBoardRenderView GetBoardRenderView()
+        {
+            if (window_ == null)
+                window_ = new TEduBoardRenderView(NativeMethods.TEduBoardController_GetBoardRenderView(ctrl_), this);
+            return window_;
+        }
+
+        /// <summary>
+        /// 设置白板渲染窗口的位置和大小
+        /// </summary>
+        public unsafe void SetBoardRenderViewPos(Rectangle rect)
+        {
+            NativeMethods.TEduBoardController_SetBoardRenderViewPos(ctrl_, rect.X, rect.Y, rect.Width, rect.Height);
+        }
+
+        /// <summary>
+        /// Runs once: the view detaches the board window before the native controller is destroyed.
+        /// </summary>
+        private unsafe void free()
+        {
+            if (ctrl_ == null) return;
+
+            if (window_ != null)
+                window_.Dispose();
+            NativeMethods.TEduBoardController_RemoveCallback(ctrl_, manager_.GetNativeCallback());
+            NativeMethods.DestroyTEduBoardController(ctrl_);
+            ctrl_ = null;
         }
 
         /// <summary>

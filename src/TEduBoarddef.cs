@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Drawing;
-namespace TEduBoardCSharp
-{
     /// <summary>
     /// <para>
     /// 白板初始化鉴权参数
@@ -191,25 +189,50 @@ namespace TEduBoardCSharp
     unsafe public struct TEduBoardTranscodeFileResult
     {
         /// <summary>
-        /// 已完成转码的数量
+        /// 转码任务唯一标识
         /// </summary>
-        public int completedPageCount;
+        public fixed sbyte taskId[32];
+
+        /// <summary>
+        /// 转码状态
+        /// </summary>
+        public int status;
+
+        /// <summary>
+        /// 转码进度
+        /// </summary>
+        public double progress;
+
+        /// <summary>
+        /// 标题
+        /// </summary>
+        public fixed sbyte title[256];
+
+        /// <summary>
+        /// 图片分辨率
+        /// </summary>
+        public fixed sbyte resolution[32];
 
         /// <summary>
         /// 文件总页数
         /// </summary>
-        public int totalPageCount;
+        public int pages;
 
         /// <summary>
-        /// 转码任务唯一标识
-        /// </summary>
-        public IntPtr fileId;
-
-        /// <summary>
-        /// 转码文件资源组 URL 前缀，转码文件下载前缀，文件 fileId 为该 URL 和文档 ID 的拼接
+        /// 转码文件资源组 URL 前缀，转码文件下载前缀
         /// <para>如为 gif 图片则需要调用 TEduBoardController的TEBAddMediaFiles 插入</para>
         /// </summary>
-        public IntPtr resourcesURLPrefix;
+        public fixed sbyte url[1024];
+
+        /// <summary>
+        /// 缩略图分辨率
+        /// </summary>
+        public fixed sbyte thumbnailResolution[32];
+
+        /// <summary>
+        /// 缩略图 URL 前缀
+        /// </summary>
+        public fixed sbyte thumbnailUrl[1024];
     };
 
 
@@ -702,6 +725,8 @@ namespace TEduBoardCSharp
     /// <param name="expiresIn">有效时间，单位秒</param>
     public delegate void TEduAuthBuildCallback(IntPtr/*TEduBoardAuthParam* */ data, out int appId, out IntPtr userSig, out int expiresIn);
 
+namespace TEduBoardCSharp
+{
     /// <summary>
     /// Conversions between TEduBoardColor and System.Drawing.Color. Both take a raw pointer and
     /// dereference it without a null check, so a null pointer faults.
