@@ -10,7 +10,7 @@ public struct HWND__
 /// <summary>
 /// 原生白板控制器，只以指针形式使用。
 /// </summary>
-public struct TEduBoardController
+internal struct TEduBoardController
 {
 }
 
@@ -18,7 +18,7 @@ public struct TEduBoardController
 /// 原生白板回调对象：vtbl 依 ITEduBoardCallbackManaged 声明方法的顺序指向各回调函数，每个回调的第一个参数为回调对象本身。
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]
-public unsafe struct TEduBoardCallback
+internal unsafe struct TEduBoardCallback
 {
     public void** vtbl;
 }
