@@ -465,16 +465,16 @@ namespace TEduBoardCSharp
 
         public virtual unsafe void onTEBError(global::TEduBoardErrorCode code, sbyte* msg)
         {
-            // Every dispatch holds the list lock while listeners run. A listener that adds or
-            // removes a callback from inside its handler re-enters the lock on the same thread and
-            // changes the list mid-foreach, which throws InvalidOperationException. AddCallback or
-            // RemoveCallback called from another thread waits until the dispatch ends.
+            // Every dispatch holds the list lock while listeners run and walks a copy of the list,
+            // so a listener may add or remove a callback from inside its handler; the change holds
+            // from the next event on. AddCallback or RemoveCallback called from another thread
+            // waits until the dispatch ends.
             lock (callbacks_)
             {
                 // The string is built inside the lock, from the native null-terminated bytes in
                 // the system ANSI code page.
                 string m = new string(msg);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBError((TEduBoardErrorCode)code, m);
                 // Keeps the manager reachable until dispatch ends, since native code only holds a
                 // raw pointer to its bridge.
@@ -487,7 +487,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string m = new string(msg);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBWarning((TEduBoardWarningCode)code, m);
                 GC.KeepAlive(this);
             }
@@ -497,7 +497,7 @@ namespace TEduBoardCSharp
         {
             lock (callbacks_)
             {
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBInit();
             }
         }
@@ -507,7 +507,7 @@ namespace TEduBoardCSharp
         {
             lock (callbacks_)
             {
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBHistroyDataSyncCompleted();
             }
         }
@@ -522,7 +522,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string d = new string(data);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBSyncData(d);
                 GC.KeepAlive(this);
             }
@@ -532,7 +532,7 @@ namespace TEduBoardCSharp
         {
             lock (callbacks_)
             {
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBUndoStatusChanged(canUndo);
             }
         }
@@ -541,7 +541,7 @@ namespace TEduBoardCSharp
         {
             lock (callbacks_)
             {
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBRedoStatusChanged(canRedo);
             }
         }
@@ -553,7 +553,7 @@ namespace TEduBoardCSharp
         {
             lock(callbacks_)
             {
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBRectSelected();
             }
         }
@@ -581,7 +581,7 @@ namespace TEduBoardCSharp
             // removing only blocks the dispatch, not the copy.
             lock (callbacks_)
             {
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBOffscreenPaint(bitmapBuffer, width, height, rects);
             }
         }
@@ -593,7 +593,7 @@ namespace TEduBoardCSharp
             {
                 string bid = new string(boardId);
                 string u = new string(url);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBImageStatusChanged(bid, u, (TEduBoardImageStatus)status);
                 GC.KeepAlive(this);
             }
@@ -604,7 +604,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string u = new string(url);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBSetBackgroundImage(u);
                 GC.KeepAlive(this);
             }
@@ -616,7 +616,7 @@ namespace TEduBoardCSharp
             {
                 string bid = new string(boardId);
                 string u = new string(url);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBBackgroundH5StatusChanged(bid, u, (TEduBoardBackgroundH5Status)status);
                 GC.KeepAlive(this);
             }
@@ -628,7 +628,7 @@ namespace TEduBoardCSharp
             {
                 string[] bl = toStringArray(boardList);
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBAddBoard(bl, fid);
                 GC.KeepAlive(this);
             }
@@ -640,7 +640,7 @@ namespace TEduBoardCSharp
             {
                 string[] bl = toStringArray(boardList);
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBDeleteBoard(bl, fid);
                 GC.KeepAlive(this);
             }
@@ -652,7 +652,7 @@ namespace TEduBoardCSharp
             {
                 string bid = new string(boardId);
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBGotoBoard(bid, fid);
                 GC.KeepAlive(this);
             }
@@ -662,7 +662,7 @@ namespace TEduBoardCSharp
         {
             lock(callbacks_)
             {
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBGotoStep(currentStep, totalStep);
             }
         }
@@ -689,7 +689,7 @@ namespace TEduBoardCSharp
                 r.url = new string((sbyte*)result + 85 * 4);
                 r.thumbnailResolution = new string((sbyte*)result + 341 * 4);
                 r.thumbnailUrl = new string((sbyte*)result + 349 * 4);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBFileTranscodeProgress(p, ec, em, r);
                 GC.KeepAlive(this);
             }
@@ -700,7 +700,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBAddTranscodeFile(fid);
                 GC.KeepAlive(this);
             }
@@ -711,7 +711,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBAddImagesFile(fid);
                 GC.KeepAlive(this);
             }
@@ -722,7 +722,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBVideoStatusChanged(fid, (TEduBoardVideoStatus)status, progress, duration);
                 GC.KeepAlive(this);
             }
@@ -733,7 +733,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBH5FileStatusChanged(fid, (TEduBoardH5FileStatus)status);
                 GC.KeepAlive(this);
             }
@@ -744,7 +744,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBDeleteFile(fid);
                 GC.KeepAlive(this);
             }
@@ -755,7 +755,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBSwitchFile(fid);
                 GC.KeepAlive(this);
             }
@@ -766,7 +766,7 @@ namespace TEduBoardCSharp
             lock (callbacks_)
             {
                 string fid = new string(fileId);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBFileUploadProgress(fid, currentBytes, totalBytes, uploadSpeed, percent);
                 GC.KeepAlive(this);
             }
@@ -778,7 +778,7 @@ namespace TEduBoardCSharp
             {
                 string fid = new string(fileId);
                 string em = new string(errorMsg);
-                foreach (var cb in callbacks_)
+                foreach (var cb in callbacks_.ToArray())
                     cb.onTEBFileUploadStatus(fid, (TEduBoardUploadStatus)status, errorCode, em);
                 GC.KeepAlive(this);
             }

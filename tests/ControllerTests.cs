@@ -49,6 +49,26 @@ namespace TEduBoardCSharp.Tests
                 StandIn.TEduBoardStandIn_onTEBInit();
                 Assert.Single(first.Events);
                 Assert.Equal(2, second.Events.Count);
+
+                var once = new RemovedOnInit(ctrl);
+                ctrl.AddCallback(once);
+                StandIn.TEduBoardStandIn_onTEBInit();
+                StandIn.TEduBoardStandIn_onTEBInit();
+                Assert.Single(once.Events);
+                Assert.Equal(4, second.Events.Count);
+            }
+        }
+
+        private class RemovedOnInit : RecordingCallback
+        {
+            private readonly TEduBoardController ctrl_;
+
+            public RemovedOnInit(TEduBoardController ctrl) { ctrl_ = ctrl; }
+
+            public override void onTEBInit()
+            {
+                base.onTEBInit();
+                ctrl_.RemoveCallback(this);
             }
         }
 
