@@ -675,20 +675,15 @@ namespace TEduBoardCSharp
                 String ec = new string(errorCode);
                 String em = new string(errorMsg);
                 TEduBoardTranscodeFileResult r = new TEduBoardTranscodeFileResult();
-                // taskId is read from offset zero of the native result.
-                r.taskId = new string((sbyte*)result);
+                r.taskId = new string(result->taskId);
                 r.status = (TEduBoardFileTranscodeStatus)result->status;
                 r.progress = result->progress;
-                // The title and the strings below are read at fixed byte offsets from the start of
-                // the native result, so every offset has to match the native structure layout
-                // exactly. The status, progress and pages fields are read through the struct
-                // itself.
-                r.title = new string((sbyte*)result + 48 * 1);
-                r.resolution = new string((sbyte*)result + 76 * 4);
+                r.title = new string(result->title);
+                r.resolution = new string(result->resolution);
                 r.pages = (uint)result->pages;
-                r.url = new string((sbyte*)result + 85 * 4);
-                r.thumbnailResolution = new string((sbyte*)result + 341 * 4);
-                r.thumbnailUrl = new string((sbyte*)result + 349 * 4);
+                r.url = new string(result->url);
+                r.thumbnailResolution = new string(result->thumbnailResolution);
+                r.thumbnailUrl = new string(result->thumbnailUrl);
                 foreach (var cb in callbacks_.ToArray())
                     cb.onTEBFileTranscodeProgress(p, ec, em, r);
                 GC.KeepAlive(this);
