@@ -475,7 +475,7 @@ namespace TEduBoardCSharp
                 // the system ANSI code page.
                 string m = new string(msg);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBError((TEduBoardErrorCode)code, m);
+                    cb.onTEBError(code, m);
                 // Keeps the manager reachable until dispatch ends, since native code only holds a
                 // raw pointer to its bridge.
                 GC.KeepAlive(this);
@@ -488,7 +488,7 @@ namespace TEduBoardCSharp
             {
                 string m = new string(msg);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBWarning((TEduBoardWarningCode)code, m);
+                    cb.onTEBWarning(code, m);
                 GC.KeepAlive(this);
             }
         }
@@ -594,7 +594,7 @@ namespace TEduBoardCSharp
                 string bid = new string(boardId);
                 string u = new string(url);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBImageStatusChanged(bid, u, (TEduBoardImageStatus)status);
+                    cb.onTEBImageStatusChanged(bid, u, status);
                 GC.KeepAlive(this);
             }
         }
@@ -617,7 +617,7 @@ namespace TEduBoardCSharp
                 string bid = new string(boardId);
                 string u = new string(url);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBBackgroundH5StatusChanged(bid, u, (TEduBoardBackgroundH5Status)status);
+                    cb.onTEBBackgroundH5StatusChanged(bid, u, status);
                 GC.KeepAlive(this);
             }
         }
@@ -718,7 +718,7 @@ namespace TEduBoardCSharp
             {
                 string fid = new string(fileId);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBVideoStatusChanged(fid, (TEduBoardVideoStatus)status, progress, duration);
+                    cb.onTEBVideoStatusChanged(fid, status, progress, duration);
                 GC.KeepAlive(this);
             }
         }
@@ -729,7 +729,7 @@ namespace TEduBoardCSharp
             {
                 string fid = new string(fileId);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBH5FileStatusChanged(fid, (TEduBoardH5FileStatus)status);
+                    cb.onTEBH5FileStatusChanged(fid, status);
                 GC.KeepAlive(this);
             }
         }
@@ -774,7 +774,7 @@ namespace TEduBoardCSharp
                 string fid = new string(fileId);
                 string em = new string(errorMsg);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBFileUploadStatus(fid, (TEduBoardUploadStatus)status, errorCode, em);
+                    cb.onTEBFileUploadStatus(fid, status, errorCode, em);
                 GC.KeepAlive(this);
             }
         }
