@@ -21,12 +21,10 @@ namespace TEduBoardCSharp
 
         public TEduBoardCallbackBridge(ITEduBoardCallbackManaged callback)
         {
-            // Allocating with null and then assigning Target gives the same Normal handle as
-            // Alloc(callback). A null callback is accepted here and only fails, with a
-            // NullReferenceException, when the first event is forwarded.
+            // A null callback is accepted here and only fails, with a NullReferenceException,
+            // when the first event is forwarded.
             m_Vtbl = s_Vtbl;
-            m_Callback = GCHandle.Alloc(null);
-            m_Callback.Target = callback;
+            m_Callback = GCHandle.Alloc(callback);
         }
 
         /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Forms;
 
 #pragma warning disable CS1591
@@ -444,22 +442,20 @@ namespace TEduBoardCSharp
         }
 
         public void AddCallback(TEduBoardCallback callback) {
-            var cbs = callbacks_;
-            lock(cbs) {
-                int pos = cbs.IndexOf(callback);
+            lock(callbacks_) {
+                int pos = callbacks_.IndexOf(callback);
                 if (pos >= 0) return;
                 
-                cbs.Add(callback);
+                callbacks_.Add(callback);
             }
         }
 
         public void RemoveCallback(TEduBoardCallback callback) {
-            var cbs = callbacks_;
-            lock (cbs) {
-                int pos = cbs.IndexOf(callback);
+            lock (callbacks_) {
+                int pos = callbacks_.IndexOf(callback);
                 if (pos < 0) return;
 
-                cbs.RemoveAt(pos);
+                callbacks_.RemoveAt(pos);
             }
         }
 

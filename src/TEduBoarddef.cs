@@ -741,8 +741,7 @@ namespace TEduBoardCSharp
         /// </summary>
         public static unsafe Color ToColor(TEduBoardColor* color)
         {
-            Color result = Color.FromArgb(color->alpha, color->red, color->green, color->blue);
-            return result;
+            return Color.FromArgb(color->alpha, color->red, color->green, color->blue);
         }
         /// <summary>
         /// Overwrites all four fields of the caller-owned struct and returns the same pointer, so
