@@ -159,14 +159,14 @@ namespace TEduBoardCSharp
             Callback.onTEBSwitchFile(fileId);
         }
 
-        public void onTEBFileUploadProgress(sbyte* fileId, int currentBytes, int totalBytes, int uploadSpeed, double percent)
+        public void onTEBFileUploadProgress(sbyte* path, int currentBytes, int totalBytes, int uploadSpeed, double percent)
         {
-            Callback.onTEBFileUploadProgress(fileId, currentBytes, totalBytes, uploadSpeed, percent);
+            Callback.onTEBFileUploadProgress(path, currentBytes, totalBytes, uploadSpeed, percent);
         }
 
-        public void onTEBFileUploadStatus(sbyte* fileId, TEduBoardUploadStatus status, int errorCode, sbyte* errorMsg)
+        public void onTEBFileUploadStatus(sbyte* path, TEduBoardUploadStatus status, int errorCode, sbyte* errorMsg)
         {
-            Callback.onTEBFileUploadStatus(fileId, status, errorCode, errorMsg);
+            Callback.onTEBFileUploadStatus(path, status, errorCode, errorMsg);
         }
 
         /// <summary>
@@ -210,9 +210,9 @@ namespace TEduBoardCSharp
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         private delegate void H5FileStatusFn(TEduBoardCallbackBridge* self, sbyte* fileId, TEduBoardH5FileStatus status);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate void FileUploadProgressFn(TEduBoardCallbackBridge* self, sbyte* fileId, int currentBytes, int totalBytes, int uploadSpeed, double percent);
+        private delegate void FileUploadProgressFn(TEduBoardCallbackBridge* self, sbyte* path, int currentBytes, int totalBytes, int uploadSpeed, double percent);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate void FileUploadStatusFn(TEduBoardCallbackBridge* self, sbyte* fileId, TEduBoardUploadStatus status, int errorCode, sbyte* errorMsg);
+        private delegate void FileUploadStatusFn(TEduBoardCallbackBridge* self, sbyte* path, TEduBoardUploadStatus status, int errorCode, sbyte* errorMsg);
 
         /// <summary>
         /// One forwarder per method of ITEduBoardCallbackManaged, in its order. The static field
@@ -243,8 +243,8 @@ namespace TEduBoardCSharp
             new H5FileStatusFn((self, fileId, status) => self->onTEBH5FileStatusChanged(fileId, status)),
             new StringFn((self, fileId) => self->onTEBDeleteFile(fileId)),
             new StringFn((self, fileId) => self->onTEBSwitchFile(fileId)),
-            new FileUploadProgressFn((self, fileId, currentBytes, totalBytes, uploadSpeed, percent) => self->onTEBFileUploadProgress(fileId, currentBytes, totalBytes, uploadSpeed, percent)),
-            new FileUploadStatusFn((self, fileId, status, errorCode, errorMsg) => self->onTEBFileUploadStatus(fileId, status, errorCode, errorMsg)),
+            new FileUploadProgressFn((self, path, currentBytes, totalBytes, uploadSpeed, percent) => self->onTEBFileUploadProgress(path, currentBytes, totalBytes, uploadSpeed, percent)),
+            new FileUploadStatusFn((self, path, status, errorCode, errorMsg) => self->onTEBFileUploadStatus(path, status, errorCode, errorMsg)),
         };
 
         /// <summary>

@@ -752,25 +752,25 @@ namespace TEduBoardCSharp
             }
         }
 
-        public virtual unsafe void onTEBFileUploadProgress(sbyte* fileId, int currentBytes, int totalBytes, int uploadSpeed, double percent)
+        public virtual unsafe void onTEBFileUploadProgress(sbyte* path, int currentBytes, int totalBytes, int uploadSpeed, double percent)
         {
             lock (callbacks_)
             {
-                string fid = new string(fileId);
+                string p = new string(path);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBFileUploadProgress(fid, currentBytes, totalBytes, uploadSpeed, percent);
+                    cb.onTEBFileUploadProgress(p, currentBytes, totalBytes, uploadSpeed, percent);
                 GC.KeepAlive(this);
             }
         }
 
-        public virtual unsafe void onTEBFileUploadStatus(sbyte* fileId, global::TEduBoardUploadStatus status, int errorCode, sbyte* errorMsg)
+        public virtual unsafe void onTEBFileUploadStatus(sbyte* path, global::TEduBoardUploadStatus status, int errorCode, sbyte* errorMsg)
         {
             lock (callbacks_)
             {
-                string fid = new string(fileId);
+                string p = new string(path);
                 string em = new string(errorMsg);
                 foreach (var cb in callbacks_.ToArray())
-                    cb.onTEBFileUploadStatus(fid, status, errorCode, em);
+                    cb.onTEBFileUploadStatus(p, status, errorCode, em);
                 GC.KeepAlive(this);
             }
         }
@@ -895,14 +895,14 @@ namespace TEduBoardCSharp
         {
             // The path is marshalled to a native ANSI buffer, which is freed in finally even if
             // the native call throws.
-            IntPtr utf8Ptr = Marshal.StringToHGlobalAnsi(logFilePath);
+            IntPtr pathPtr = Marshal.StringToHGlobalAnsi(logFilePath);
             try
             {
-                NativeMethods.SetTEduBoardLogFilePath((sbyte*)utf8Ptr);
+                NativeMethods.SetTEduBoardLogFilePath((sbyte*)pathPtr);
             }
             finally
             {
-                Marshal.FreeHGlobal(utf8Ptr);
+                Marshal.FreeHGlobal(pathPtr);
             }
             // Always reports true. A failure shows only as an exception.
             return true;
