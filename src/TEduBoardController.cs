@@ -845,9 +845,8 @@ namespace TEduBoardCSharp
             // Once the view is cleared, resizes are no longer passed on.
             if (ctrl_ != null)
             {
-                var clientRect = ClientRectangle;
                 // Passes the client area so the native board window keeps the size of the control.
-                ctrl_.SetBoardRenderViewPos(clientRect);
+                ctrl_.SetBoardRenderViewPos(ClientRectangle);
             }
         }
 
